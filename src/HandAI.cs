@@ -73,6 +73,15 @@ public class HandAI : MonoBehaviour
                 break;
             //手在停止状态
             case HandStage.Stop:
+                // A frozen hand thaws once StopSkillTime has passed; SetOver turns the skill off for good.
+                if (CanSkillEffect)
+                {
+                    StopSkillTimeCount -= Time.deltaTime;
+                    if (StopSkillTimeCount <= 0)
+                    {
+                        stage = Clamped ? HandStage.back : HandStage.forward;
+                    }
+                }
                 break;
             //手在运回状态
             case HandStage.back:
@@ -112,7 +121,7 @@ public class HandAI : MonoBehaviour
 	{
 		if (CanSkillEffect)
 		{
-			// Nothing here counts StopSkillTimeCount down, so a frozen hand stays frozen.
+			// Update counts StopSkillTimeCount down in the Stop stage, then the hand goes on.
 			stage = HandStage.Stop;
 			StopSkillTimeCount = StopSkillTime;
 		}
@@ -130,5 +139,6 @@ public class HandAI : MonoBehaviour
     void SetOver()
     {
         stage = HandStage.Stop;
+        CanSkillEffect = false;
     }
 }
