@@ -48,9 +48,9 @@ public class GameTests
     {
         Program.Step("W");
         Assert.Equal(-3 + 5 / 60f, Player().position.y, 3);
-        Program.Step("120 W");
+        // 100 frames: too few for the hands to take all the food and end the game.
+        Program.Step("100 W A");
         Assert.InRange(Player().position.y, 5 - 5 / 60f, 5);
-        Program.Step("120 A");
         Assert.InRange(Player().position.x, -8, -8 + 5 / 60f);
     }
 
@@ -74,6 +74,9 @@ public class GameTests
     public void StealClampsTheFoodCarriesItHomeAndDestroysIt()
     {
         HandAI hand = Hand(0);
+        // The other hands stay put, so the food is not all taken (a loss) before this one is home.
+        Hands()[1].SendMessage("SetOver");
+        Hands()[2].SendMessage("SetOver");
         Vector3 home = hand.transform.position;
         for (int i = 0; i < 600 && hand.stage != HandAI.HandStage.back; i++)
         {
