@@ -22,7 +22,7 @@ public class FoodManage : MonoBehaviour
         }
     }
 
-    public GameObject getRandromFood()
+    public GameObject getRandomFood()
     {
         GameObject[] list = GameObject.FindGameObjectsWithTag("Food");
 

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Serialization;
 
 public class HandAI : MonoBehaviour
 {
@@ -15,21 +16,23 @@ public class HandAI : MonoBehaviour
     /// </summary>
     public enum HandStage{forward,Stop,back};
     public HandStage stage;
-    public GameObject TigerObject;
+    [FormerlySerializedAs("TigerObject")]
+    public GameObject TargetObject;
 
     private bool Clamped;
-    private Vector3 PoisionOriginal;
+    private Vector3 PositionOriginal;
 
-    public float HandeSpeed;
+    [FormerlySerializedAs("HandeSpeed")]
+    public float HandSpeed;
     public float DisJudge;
     // Use this for initialization
     void Start()
     {
         stage = HandStage.forward;
-        PoisionOriginal = transform.position;
+        PositionOriginal = transform.position;
         Clamped = false;
         // Each hand gets its own speed in [2,4], so hands arrive at different times.
-        HandeSpeed = UnityEngine.Random.Range(2.0f, 4.0f);
+        HandSpeed = UnityEngine.Random.Range(2.0f, 4.0f);
     }
 
     // Update is called once per frame
@@ -40,11 +43,11 @@ public class HandAI : MonoBehaviour
             //手在运动状态
             case HandStage.forward:
                 // Retarget if the target was destroyed or another hand already took it.
-                if (TigerObject == null || TigerObject.GetComponent<Food>().IsClamped )
+                if (TargetObject == null || TargetObject.GetComponent<Food>().IsClamped )
                 {
                     Clamped = false;
                     // May return null; the next frame tries again.
-                    TigerObject = GameObject.FindObjectOfType<FoodManage>().getRandromFood();
+                    TargetObject = GameObject.FindObjectOfType<FoodManage>().getRandomFood();
 
 
                 }
@@ -52,21 +55,21 @@ public class HandAI : MonoBehaviour
                 {
             
                     // DisJudge is the grab radius; Lerp alone never quite reaches the target.
-                    if (Vector3.Distance(transform.position, TigerObject.transform.position)< DisJudge)
+                    if (Vector3.Distance(transform.position, TargetObject.transform.position)< DisJudge)
                     {
                         Clamped = true;
                         stage = HandStage.back;
                         // Parenting makes the food ride back with the hand.
-                        TigerObject.transform.parent = transform;
-                        TigerObject.GetComponent<Food>().IsClamped = true;
-                        // The new tag drops the item from getRandromFood and from the loss count.
-                        TigerObject.tag = "Clemped";
+                        TargetObject.transform.parent = transform;
+                        TargetObject.GetComponent<Food>().IsClamped = true;
+                        // The new tag drops the item from getRandomFood and from the loss count.
+                        TargetObject.tag = "Clemped";
                     }
                     else
                     {
                         // Lerp by speed*deltaTime closes a fraction of the gap each frame, e.g.
                         // 3*0.016 ≈ 5%, so the hand slows as it nears.
-                        transform.position = Vector3.Lerp(transform.position, TigerObject.transform.position, HandeSpeed*Time.deltaTime);
+                        transform.position = Vector3.Lerp(transform.position, TargetObject.transform.position, HandSpeed*Time.deltaTime);
                     }
 
                     }
@@ -85,20 +88,20 @@ public class HandAI : MonoBehaviour
                 break;
             //手在运回状态
             case HandStage.back:
-                if (Vector3.Distance(transform.position, PoisionOriginal) < DisJudge)
+                if (Vector3.Distance(transform.position, PositionOriginal) < DisJudge)
                 {
                     // Home with food: destroy it; the hand stays in back and idles there.
                     if (Clamped)
                     {
                         Clamped = false;
-                        Destroy(TigerObject);
+                        Destroy(TargetObject);
                     }
                     else
                     {
                         // Home without food, after being knocked back: pick a new target and
                         // resume only if one exists.
-                        TigerObject = GameObject.FindObjectOfType<FoodManage>().getRandromFood();
-                        if (TigerObject != null)
+                        TargetObject = GameObject.FindObjectOfType<FoodManage>().getRandomFood();
+                        if (TargetObject != null)
                         {
                             stage = HandStage.forward;
                             Clamped = false;
@@ -109,7 +112,7 @@ public class HandAI : MonoBehaviour
                 }
                 else
                 {
-                    transform.position = Vector3.Lerp(transform.position, PoisionOriginal, HandeSpeed * Time.deltaTime);
+                    transform.position = Vector3.Lerp(transform.position, PositionOriginal, HandSpeed * Time.deltaTime);
                 }
                 break;
             default:

@@ -1,17 +1,19 @@
 using UnityEngine;
+using UnityEngine.Serialization;
 
 
 public class PlayerSkill : MonoBehaviour
 {
 
     public KeyCode SkillKey;
-    public GameObject[] HandInSceen;
+    [FormerlySerializedAs("HandInSceen")]
+    public GameObject[] HandInScene;
 
 	// Use this for initialization
 	void Start ()
     {
         // Collected once at start; hands spawned later never get the freeze.
-        HandInSceen = GameObject.FindGameObjectsWithTag("PlayerHand");
+        HandInScene = GameObject.FindGameObjectsWithTag("PlayerHand");
 	}
 	
 	// Update is called once per frame
@@ -19,7 +21,7 @@ public class PlayerSkill : MonoBehaviour
     {
 		if (Input.GetKeyDown(SkillKey))
         {
-            foreach (var item in HandInSceen)
+            foreach (var item in HandInScene)
             {
                 // Each object tagged PlayerHand needs a StopSkill receiver, or SendMessage logs an
                 // error.

@@ -58,7 +58,7 @@ public class GameTests
     public void HitTurnsBackATouchingHandThatCarriesNoFood()
     {
         HandAI carrier = Hand(0), free = Hand(1);
-        carrier.transform.position = carrier.TigerObject.transform.position;
+        carrier.transform.position = carrier.TargetObject.transform.position;
         Program.Step("");
         Assert.Equal(HandAI.HandStage.back, carrier.stage);
         Program.Step("E");
@@ -82,7 +82,7 @@ public class GameTests
         {
             Program.Step("");
         }
-        GameObject food = hand.TigerObject;
+        GameObject food = hand.TargetObject;
         Assert.Equal("Clemped", food.tag);
         Assert.Same(hand.transform, food.transform.parent);
         for (int i = 0; i < 600 && food != null; i++)

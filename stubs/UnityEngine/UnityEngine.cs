@@ -286,3 +286,13 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string name) => Engine.loading = name;
     }
 }
+
+namespace UnityEngine.Serialization
+{
+    // Names the field a scene stored the value under; this stand-in loads no stored scenes.
+    [AttributeUsage(AttributeTargets.Field)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public FormerlySerializedAsAttribute(string oldName) { }
+    }
+}
