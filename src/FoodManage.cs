@@ -33,7 +33,6 @@ public class FoodManage : MonoBehaviour
         }
 
         // The int overload of Random.Range excludes the max, so indices run 0 to Length-1.
-        GameObject temp = list[UnityEngine.Random.Range(0, list.Length)];
-        return temp;
+        return list[UnityEngine.Random.Range(0, list.Length)];
     }
 }

@@ -25,11 +25,9 @@ public class LeftHandCtrl : MonoBehaviour
         {
             if (Input.GetKey(KeyCode.W))
             {
-                Vector3 position = transform.position;
-
                 // Vertical limit is the camera's orthographicSize, the half-height in world units,
                 // which assumes the camera sits at the origin.
-                if (position.y + Speed * Time.deltaTime <= Camera.main.orthographicSize)
+                if (transform.position.y + Speed * Time.deltaTime <= Camera.main.orthographicSize)
                 {
                     transform.position += new Vector3(0, Speed * Time.deltaTime, 0);
                 }
@@ -38,9 +36,7 @@ public class LeftHandCtrl : MonoBehaviour
 
             if (Input.GetKey(KeyCode.S))
             {
-                Vector3 position = transform.position;
-
-                if (position.y - Speed * Time.deltaTime >= -Camera.main.orthographicSize)
+                if (transform.position.y - Speed * Time.deltaTime >= -Camera.main.orthographicSize)
                 {
                     transform.position += new Vector3(0, -Speed * Time.deltaTime, 0);
                 }
@@ -48,10 +44,8 @@ public class LeftHandCtrl : MonoBehaviour
 
             if (Input.GetKey(KeyCode.A))
             {
-                Vector3 position = transform.position;
-
                 // Half-width is half-height times aspect, e.g. 5*1.6 = 8 units.
-                if (position.x - Speed * Time.deltaTime >= -Camera.main.orthographicSize * Camera.main.aspect)
+                if (transform.position.x - Speed * Time.deltaTime >= -Camera.main.orthographicSize * Camera.main.aspect)
                 {
                     transform.position += new Vector3(-Speed * Time.deltaTime, 0, 0);
                 }
